@@ -73,6 +73,7 @@ namespace ThumbnailGadget
                 w = null;
             }
             w = new ThumbnailWindow();
+            w.Show();
         }
 
         private void btnShow_Click(object sender, RoutedEventArgs e)

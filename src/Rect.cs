@@ -1,0 +1,24 @@
+namespace ThumbnailGadget
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// The native RECT, whose edges can be set one by one.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct Rect
+    {
+        public int Left;
+        public int Top;
+        public int Right;
+        public int Bottom;
+
+        public Rect(int left, int top, int right, int bottom)
+        {
+            this.Left = left;
+            this.Top = top;
+            this.Right = right;
+            this.Bottom = bottom;
+        }
+    }
+}
