@@ -96,7 +96,7 @@ namespace ThumbnailGadget
         {
             GetWindows();
             this.crtWindow--;
-            if (this.crtWindow < 0)
+            if (this.crtWindow < 0 || this.crtWindow >= this.windows.Count)
                 this.crtWindow = this.windows.Count - 1;
             selectionChanged();
         }
