@@ -59,7 +59,7 @@ namespace ThumbnailGadget
             this.InitializeComponent();
             this.CreateWindow();
             GetWindows();
-            btnNext.Click += btn_Click;
+            btnNext.Click += btnNext_Click;
             btnPrev.Click += btnPrev_Click;
             btnShow.Click += btnShow_Click;
             this.CreateWindow();
@@ -81,7 +81,7 @@ namespace ThumbnailGadget
             this.CreateWindow();
         }
 
-        private void btn_Click(object sender, RoutedEventArgs e)
+        private void btnNext_Click(object sender, RoutedEventArgs e)
         {
             // Re-enumerate before stepping so the index refers to the current list; the index
             // itself is kept, so it may land on a different window when the list has changed.
