@@ -111,16 +111,16 @@ namespace ThumbnailGadget
                 DwmUnregisterThumbnail(this.thumbnail);
             }
 
-            var handleToWindowSource = IntPtr.Zero;
+            var handleToWindowDestination = IntPtr.Zero;
             for (int i = 0; i < windows.Count; i++)
             {
                 // The destination is the last listed window whose title contains "PreviewWindow".
                 // If none matches, IntPtr.Zero is passed, and UpdateThumb runs only when
                 // registration returns 0.
                 if (windows[i].Title.Contains("PreviewWindow"))
-                    handleToWindowSource = windows[i].Handle;
+                    handleToWindowDestination = windows[i].Handle;
             }
-            int retVal = DwmRegisterThumbnail(handleToWindowSource, win.Handle, out this.thumbnail);
+            int retVal = DwmRegisterThumbnail(handleToWindowDestination, win.Handle, out this.thumbnail);
             if (retVal == 0)
                 UpdateThumb();
         }
