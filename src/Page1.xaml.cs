@@ -50,7 +50,7 @@ namespace ThumbnailGadget
         public static extern void GetWindowText(IntPtr hWnd, StringBuilder lpString, int nMaxCount);
 
         private IntPtr thumbnail;
-        private System.Windows.Window w;
+        private System.Windows.Window previewWindow;
         
         private int crtWindow = -1;
         List<Window> windows;
@@ -67,13 +67,13 @@ namespace ThumbnailGadget
         private void CreateWindow()
         {
             // Close the old preview window so only one stays open from this page.
-            if (w != null)
+            if (previewWindow != null)
             {
-                w.Close();
-                w = null;
+                previewWindow.Close();
+                previewWindow = null;
             }
-            w = new ThumbnailWindow();
-            w.Show();
+            previewWindow = new ThumbnailWindow();
+            previewWindow.Show();
         }
 
         private void btnShow_Click(object sender, RoutedEventArgs e)
