@@ -160,7 +160,7 @@ namespace ThumbnailGadget
                 // Only the fields named in these flags are applied by DWM; the rest of props is
                 // ignored.
                 props.dwFlags = (DWM_TNP_VISIBLE | DWM_TNP_RECTDESTINATION | DWM_TNP_OPACITY);
-                props.opacity = (byte)255;
+                props.opacity = 255;
                 props.rcDestination = new Rect(25, 25, 275, 275);
 
                 // A source narrower than 100 is drawn at its own width instead of stretched; a
